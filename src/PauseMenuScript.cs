@@ -104,8 +104,7 @@ public class PauseMenuScript : MonoBehaviour {
 		else 
 		{
 			print ("Call to chartboost ad");
-			// Invoke runs on scaled time, which was just set to 0.
-			Invoke ("ShowChartboostAd", 1f);
+			ShowChartboostAd ();
 		}
 		callNo++;
 		PlayerPrefs.SetInt ("AdCallNo", callNo);
