@@ -21,6 +21,10 @@ public class ModeSelectionHandlerScript : MonoBehaviour {
 		Application.OpenURL("market://search?q=pub:Example Studio");
 	}
 	public void watchVideoButton(){
+		if (Advertisement.IsReady())
+		{
+			Advertisement.Show();
+		}
 	}
 	
 	public void backButtonClicked(){

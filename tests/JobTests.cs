@@ -136,6 +136,7 @@ public class JobTests
 	public void ModeSelectionBackMoreAppsAndVideo()
 	{
 		Run("load MainMenu", "load ModeSelection");
+		Assert.Contains("Unity video ad shows", Run("tap watchVideoButton"));
 		Assert.Contains("Opening market://search?q=pub:Example Studio", Run("tap moreAppClicked"));
 		string printed = Run("tap backButtonClicked");
 		Assert.Contains("Unity video ad shows", printed);
