@@ -41,6 +41,10 @@ public class SoomlaIAPScript : MonoBehaviour, IStoreAssets{
 				"com.game.pack10",			
 				0.99));
 
+	void Start () {
+		SoomlaStore.Initialize (this);
+	}
+
 	public int GetVersion() {
 		// Raising this number makes the store reload the catalog definitions.
 		return 0;       // Change to force schema upgrade

@@ -113,6 +113,18 @@ public class JobTests
 	}
 
 	[Fact]
+	public void StoreIsHandedTheCatalog()
+	{
+		string printed = Run("load MainMenu");
+		Assert.Contains("catalog, version 0", printed);
+		Assert.Contains("VirtualCurrency { name = Coins, description = My Coins, itemId = coins_id }", printed);
+		Assert.Contains("LifetimeVG { name = Unlock All,", printed);
+		Assert.Contains("itemId = no_ads, purchaseType = PurchaseWithMarket { productId = com.examplestudio.app.unlockall, price = 2.99 }", printed);
+		Assert.Contains("itemId = coins10_ID, currencyAmount = 10, currencyItemId = coins_id, purchaseType = PurchaseWithMarket { productId = com.game.pack10, price = 0.99 }", printed);
+		Assert.Contains("categories: 0", printed);
+	}
+
+	[Fact]
 	public void CashTextShowsTheStoredCash()
 	{
 		PlayerPrefs.SetInt("UserCash", 250);
