@@ -82,7 +82,7 @@ public static class Host
 		var text = o.GetComponent<Text>();
 		var image = o.GetComponent<Image>();
 		Vector3 f = o.transform.forward;
-		Console.WriteLine(o.name + ": " + (o.activeInHierarchy ? "active" : "inactive")
+		Console.WriteLine(o.name + ": " + (o.activeSelf ? "active" : "inactive")
 			+ (text ? ", text \"" + text.text + "\"" : "")
 			+ (image ? ", image " + (image.enabled ? "enabled" : "disabled") + $", fill {image.fillAmount:0.00}" : "")
 			+ $", faces ({f.X:0.00}, {f.Y:0.00}, {f.Z:0.00})");

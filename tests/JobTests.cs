@@ -18,6 +18,7 @@ public class JobTests
 	public JobTests()
 	{
 		PlayerPrefs.DeleteAll();
+		Time.timeScale = 1;
 		Advertisement.isInitialized = false;
 		Console.SetOut(output);
 	}
