@@ -161,7 +161,7 @@ public static class Host
 				point.AddComponent<parkingPiontScript>();
 			}
 			var arrow = Make("Arrow");
-			arrow.AddComponent<SmootthhLook>().target = spot.transform;
+			arrow.AddComponent<SmoothLook>().target = spot.transform;
 			arrow.AddComponent<Rigidbody>();
 			Make("Ads").AddComponent<GoogleMobileAdsDemoScript>();
 		}

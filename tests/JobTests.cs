@@ -294,7 +294,7 @@ public class JobTests
 		Assert.Equal(0.7071f, arrow.forward.X, 3);
 		Assert.Equal(0.7071f, arrow.forward.Z, 3);
 		arrow.rotation = Quaternion.identity;
-		arrow.GetComponent<SmootthhLook>().smooth = false;
+		arrow.GetComponent<SmoothLook>().smooth = false;
 		Run("tap ChangeTarget");
 		Assert.Equal(0.7071f, arrow.forward.X, 3);
 	}

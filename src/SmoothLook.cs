@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class SmootthhLook : MonoBehaviour {
+public class SmoothLook : MonoBehaviour {
 
 	// The target marker.
 	public Transform	target;
