@@ -158,7 +158,7 @@ public static class Host
 			{
 				var point = Make("Point" + i);
 				point.AddComponent<Collider>();
-				point.AddComponent<parkingPiontScript>();
+				point.AddComponent<parkingPointScript>();
 			}
 			var arrow = Make("Arrow");
 			arrow.AddComponent<SmoothLook>().target = spot.transform;

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public class parkingPiontScript : MonoBehaviour
+public class parkingPointScript : MonoBehaviour
 {
 
 
