@@ -140,7 +140,7 @@ public static class Host
 			bus.AddComponent<Collider>();
 			bus.AddComponent<Rigidbody>();
 			bus.AddComponent<VehicleController>();
-			bus.AddComponent<GameOverOnHitTOGround>();
+			bus.AddComponent<GameOverOnHitToGround>();
 			Make("CoM", bus);
 
 			var spot = Make("Parking Position");

@@ -41,9 +41,9 @@ public class ParkingPositionScript : MonoBehaviour {
 	{
 		// Disables every ground-hit game-over check so a finished level cannot still end in
 		// failure.
-		GameOverOnHitTOGround[] behaviour;
-		behaviour = FindObjectsOfType<GameOverOnHitTOGround> ();
-		foreach (GameOverOnHitTOGround temp in behaviour) {
+		GameOverOnHitToGround[] behaviour;
+		behaviour = FindObjectsOfType<GameOverOnHitToGround> ();
+		foreach (GameOverOnHitToGround temp in behaviour) {
 			temp.enabled = false;
 		}
 		// Cleared here and never set again, so re-entering the trigger cannot restart parking.

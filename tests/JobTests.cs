@@ -190,7 +190,7 @@ public class JobTests
 		Assert.Equal("Level Complete . . .", Find("LevelEnd").GetComponent<Text>().text);
 		Assert.False(Active("Marker1") || Active("Marker2") || Active("Marker3") || Active("GameButtons"));
 		Assert.True(Find("Bus").GetComponent<Rigidbody>().isKinematic);
-		Assert.False(Find("Bus").GetComponent<GameOverOnHitTOGround>().enabled);
+		Assert.False(Find("Bus").GetComponent<GameOverOnHitToGround>().enabled);
 		var spin = Find("CoM").transform.rotation;
 		Assert.Contains("Google interstitial shows", Run("wait 1.6"));
 		Assert.NotEqual(spin, Find("CoM").transform.rotation);

@@ -2,7 +2,7 @@ using EVP;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class GameOverOnHitTOGround : MonoBehaviour {
+public class GameOverOnHitToGround : MonoBehaviour {
 
 private bool gameComplete;
 private bool isfail;
