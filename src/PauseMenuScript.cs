@@ -75,7 +75,7 @@ public class PauseMenuScript : MonoBehaviour {
 		RightButton.SetActive (false);
 		PlayerPrefs.SetInt ("Controls", 3);
 	}
-	public void ShowPauseDailog()
+	public void ShowPauseDialog()
 	{
 		PauseDialog.SetActive (true);
 		Time.timeScale = 0;
@@ -88,7 +88,7 @@ public class PauseMenuScript : MonoBehaviour {
 	public void PauseButtonClicked()
 	{
 		isGamePaused = true;
-		ShowPauseDailog ();
+		ShowPauseDialog ();
 		Time.timeScale = 0;
 		print (Time.timeScale);
 		// The persisted counter alternates networks across sessions: even calls use Unity Ads, odd
