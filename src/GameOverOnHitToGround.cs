@@ -29,8 +29,8 @@ private bool isfail;
 			Object.FindObjectOfType<GameplayScript>().HideGameButtons();
 			gameComplete = true;
 			Object.FindObjectOfType<ParkingPositionScript>().enabled = false;
-			GameObject.Find("Parking Position").gameObject.SetActive(false);
-			GameObject.Find("Parking").gameObject.SetActive(false);
+			GameObject.Find("Parking Position").SetActive(false);
+			GameObject.Find("Parking").SetActive(false);
 			GameOver();
 			// Clearing the flag makes any later hurdle contact skip this block, so the round ends
 			// only once.

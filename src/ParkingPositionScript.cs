@@ -41,16 +41,14 @@ public class ParkingPositionScript : MonoBehaviour {
 	{
 		// Disables every ground-hit game-over check so a finished level cannot still end in
 		// failure.
-		GameOverOnHitToGround[] behaviour;
-		behaviour = FindObjectsOfType<GameOverOnHitToGround> ();
-		foreach (GameOverOnHitToGround temp in behaviour) {
-			temp.enabled = false;
+		foreach (GameOverOnHitToGround hurdleCheck in FindObjectsOfType<GameOverOnHitToGround> ()) {
+			hurdleCheck.enabled = false;
 		}
 		// Cleared here and never set again, so re-entering the trigger cannot restart parking.
 		iscomp = false;
 		parkingImage.fillAmount = 0;
 		isReadyTostartParking = true;
-		((VehicleController)FindObjectOfType<VehicleController>()).gameObject.GetComponent<Rigidbody> ().isKinematic = true;
+		FindObjectOfType<VehicleController>().gameObject.GetComponent<Rigidbody> ().isKinematic = true;
 		gameComplete = true;
 		FindObjectOfType<GameplayScript> ().HideGameButtons ();
 		transform.GetChild (0).gameObject.SetActive (false);
@@ -66,7 +64,7 @@ public class ParkingPositionScript : MonoBehaviour {
 		FindObjectOfType<GoogleMobileAdsDemoScript>().ShowInterstitial();
 	}
 	void GameComplete(){
-		GameObject.Find ("LevelEnd").gameObject.SetActive (false);
+		GameObject.Find ("LevelEnd").SetActive (false);
 		FindObjectOfType<GameplayScript> ().ShowGameComplete ();
 		gameComplete = false;
 	}
