@@ -16,14 +16,14 @@ public class MainMenuScriptNew : MonoBehaviour {
         ExitDialog.SetActive(false);
 		// Launch counter, starting at 1. The prompt shows on every third launch (3, 6, 9…) until
 		// the player rates. For example, launch 3 reads 3 and then stores 4.
-		int showRateDialog = PlayerPrefs.GetInt("ShowRateDialog", 1);
-		int previousRated = PlayerPrefs.GetInt("AlreadyRated");
-        if (previousRated == 0 && showRateDialog%3 == 0)
+		int launchCount = PlayerPrefs.GetInt("ShowRateDialog", 1);
+		int alreadyRated = PlayerPrefs.GetInt("AlreadyRated");
+        if (alreadyRated == 0 && launchCount%3 == 0)
         {
             ShowRateDialog();
         }
-		showRateDialog++;
-		PlayerPrefs.SetInt("ShowRateDialog", showRateDialog);
+		launchCount++;
+		PlayerPrefs.SetInt("ShowRateDialog", launchCount);
 	}
 
 	public void PlayButtonClicked()
