@@ -5,30 +5,30 @@ using EVP;
 public class ParkingPositionScript : MonoBehaviour {
 
 	private bool isInParkingPosition;
-	private bool isReadyTostartParking;
+	private bool isParked;
 	public Image parkingImage;
 	private bool isPassengerIsInTheBus;
 	private bool gameComplete;
 	private Transform com;
-	private bool iscomp;
+	private bool canPark;
 	// Use this for initialization
 	void Start () {
-		iscomp = true;
+		canPark = true;
 		isPassengerIsInTheBus = false;
 		gameComplete = false;
 		isInParkingPosition = false;
-		isReadyTostartParking = false;
+		isParked = false;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		// Fills at 0.5 per second of scaled time, so holding position from empty takes about 2
 		// seconds. Once full, the next frame completes the level.
-		if (isInParkingPosition && parkingImage.fillAmount < 1.0f && !isReadyTostartParking)
+		if (isInParkingPosition && parkingImage.fillAmount < 1.0f && !isParked)
 		{
 			parkingImage.fillAmount += 0.5f * Time.deltaTime;
 		}
-		else if(isInParkingPosition && !isReadyTostartParking)
+		else if(isInParkingPosition && !isParked)
 		{
 			ActivateParking ();
 		}
@@ -45,9 +45,9 @@ public class ParkingPositionScript : MonoBehaviour {
 			hurdleCheck.enabled = false;
 		}
 		// Cleared here and never set again, so re-entering the trigger cannot restart parking.
-		iscomp = false;
+		canPark = false;
 		parkingImage.fillAmount = 0;
-		isReadyTostartParking = true;
+		isParked = true;
 		FindObjectOfType<VehicleController>().gameObject.GetComponent<Rigidbody> ().isKinematic = true;
 		gameComplete = true;
 		FindObjectOfType<GameplayScript> ().HideGameButtons ();
@@ -71,7 +71,7 @@ public class ParkingPositionScript : MonoBehaviour {
 	void OnTriggerEnter(Collider other){
 
 		// Only the Player tag counts. Entries after completion are ignored.
-		if (other.GetComponentInChildren<Collider>().tag.Equals ("Player") && !gameComplete && iscomp) {
+		if (other.GetComponentInChildren<Collider>().tag.Equals ("Player") && !gameComplete && canPark) {
 			isInParkingPosition = true;
 			parkingImage.gameObject.SetActive (true);
 			FindObjectOfType<VehicleCameraController>().smoothFollowSettings.followVelocity = false;
