@@ -1,5 +1,5 @@
-// One test a job of shared/jobs.md, then the rules the jobs rest on; each drives the host's scenes and
-// commands. They share the engine's static state, so they run one at a time.
+// One test a job, then the rules the jobs rest on; each drives the host's scenes and commands.
+// They share the engine's static state, so they run one at a time.
 using System;
 using System.IO;
 using System.Linq;
