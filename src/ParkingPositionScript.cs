@@ -7,14 +7,14 @@ public class ParkingPositionScript : MonoBehaviour {
 	private bool isInParkingPosition;
 	private bool isParked;
 	public Image parkingImage;
-	private bool isPassengerIsInTheBus;
+	private bool isPassengerInTheBus;
 	private bool gameComplete;
 	private Transform com;
 	private bool canPark;
 	// Use this for initialization
 	void Start () {
 		canPark = true;
-		isPassengerIsInTheBus = false;
+		isPassengerInTheBus = false;
 		gameComplete = false;
 		isInParkingPosition = false;
 		isParked = false;
